@@ -89,8 +89,6 @@ namespace servisTurkPos
             string ekVeri3, string ekVeri4, string ekVeri5)
         {
             ST_TP_Islem_Odeme sonuc = new ST_TP_Islem_Odeme();
-            string beklenenHash = SHA2B64Async((guvenlik.CLIENT_CODE ?? "").Trim() + guid + sanalPosID + taksit + islemTutari
-                + toplamTutar + siparisID + basariliDonusUrl + hataliDonusUrl).Result;
             if (string.IsNullOrWhiteSpace(guvenlik.CLIENT_CODE) || string.IsNullOrWhiteSpace(guvenlik.CLIENT_USERNAME)
                 || string.IsNullOrWhiteSpace(guvenlik.CLIENT_PASSWORD) || string.IsNullOrWhiteSpace(guid))
                 Hata(sonuc, -1, "Missing credentials");
@@ -100,7 +98,8 @@ namespace servisTurkPos
                 Hata(sonuc, -3, "Invalid or past expiry date");
             else if (!TutarGecerli(islemTutari) || !TutarGecerli(toplamTutar))
                 Hata(sonuc, -4, "Amount must be a positive number");
-            else if (hash != beklenenHash)
+            else if (hash != SHA2B64Async(guvenlik.CLIENT_CODE.Trim() + guid + sanalPosID + taksit + islemTutari
+                + toplamTutar + siparisID + basariliDonusUrl + hataliDonusUrl).Result)
                 Hata(sonuc, -5, "Hash does not match");
             else if (!OdemeOnayla)
                 Hata(sonuc, 0, "Payment declined: unpaid");
