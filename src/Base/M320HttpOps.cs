@@ -24,8 +24,8 @@ namespace VELRILOR.Base
         /// </summary>
         public static string accessToken = "";
         /// <summary>
-        /// One HttpClient for the whole process; its default Authorization header is overwritten on
-        /// every HttpPost call.
+        /// One HttpClient for the whole process; each HttpPost call sends its own Authorization
+        /// header.
         /// </summary>
         private static readonly HttpClient client = new HttpClient();
         /// <summary>
@@ -59,9 +59,10 @@ namespace VELRILOR.Base
             url = url + "?firma_donem=" + firmaDonem + "&client_id=" + StaticSinif.m320Kullanici.ID.ToString() + "&z=" + ts;
             //token
 
-            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
             var content = new FormUrlEncodedContent(param);
-            var dene = client.PostAsync(url, content).GetAwaiter().GetResult();
+            var istek = new HttpRequestMessage(HttpMethod.Post, url) { Content = content };
+            istek.Headers.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
+            var dene = client.SendAsync(istek).GetAwaiter().GetResult();
             // On a 401 the token is renewed and the call is repeated with the original relative
             // url; after the first retry a further 401 returns an empty string.
             if (dene.StatusCode == HttpStatusCode.Unauthorized)
@@ -137,24 +138,21 @@ namespace VELRILOR.Base
                     // Response is null when no HTTP reply arrived, for example on a connection
                     // failure.
                     var res = (HttpWebResponse)WebEx.Response;
-                    if (res != null)
+                    if (res != null && res.StatusCode == HttpStatusCode.Unauthorized)
                     {
-                        if (res.StatusCode == HttpStatusCode.Unauthorized)
+                        //401
+                        tokenKontrolAdeti++;
+                        if (tokenKontrolAdeti <= 1)
                         {
-                            //401
-                            tokenKontrolAdeti++;
-                            if (tokenKontrolAdeti <= 1)
-                            {
-                                //get new token
-                                getAccessToken(StaticSinif.m320ServisAdresi + "/token");
-                                result = HttpPostWebReq(refurl, param);
-                            }
+                            //get new token
+                            getAccessToken(StaticSinif.m320ServisAdresi + "/token");
+                            result = HttpPostWebReq(refurl, param);
                         }
                     }
                     else
                     {
-                        // A failure is returned in the same JSON result shape with Sonuc 99, so
-                        // callers parse one format.
+                        // A failure, or an HTTP error other than 401, is returned in the same JSON
+                        // result shape with Sonuc 99, so callers parse one format.
                         var cevap = new IslemSonucuM320
                         {
                             SonucEx = WebEx,
@@ -246,7 +244,7 @@ namespace VELRILOR.Base
                 else
                 {
                     // Error bodies other than 401 are returned to the caller as the result text.
-                    var sr = new StreamReader(res.GetResponseStream());
+                    using var sr = new StreamReader(res.GetResponseStream());
                     json = sr.ReadToEnd();
                 }
 
@@ -282,8 +280,8 @@ namespace VELRILOR.Base
                 request.ContentType = "application/json";
                 request.Accept = "application/json";
                 // The body is form-encoded password-grant text even though the content type says
-                // JSON; credentials are concatenated without URL encoding.
-                var buffer = Encoding.UTF8.GetBytes("grant_type=password&username=" + StaticSinif.m320Kullanici.SLSMAN_USERNAME + "&password=" + StaticSinif.m320Kullanici.SLSMAN_PASSWORD);
+                // JSON; the credentials are URL-encoded so that &, + and = in them stay intact.
+                var buffer = Encoding.UTF8.GetBytes("grant_type=password&username=" + Uri.EscapeDataString(StaticSinif.m320Kullanici.SLSMAN_USERNAME) + "&password=" + Uri.EscapeDataString(StaticSinif.m320Kullanici.SLSMAN_PASSWORD));
                 request.ContentLength = buffer.Length;
                 using (Stream stream = request.GetRequestStream())
                 {

@@ -28,8 +28,8 @@ namespace VELRILOR.Base
             string aySonKullanim = sonKullanim[0].Replace(" ", "");
             string yilSonKullanim = sonKullanim[1].Replace(" ", "");
             string odenecekTutar = krediKarti.CekilecekTutarStr;
-            string basariliDonusUrl = "http://localhost:51006/OdemeDetay/Sonuc?OdemeSonuc=0&SiparisID=" + siparisID;
-            string hataliDonusUrl = "http://localhost:51006/OdemeDetay/Sonuc?OdemeSonuc=1&SiparisID=" + siparisID;
+            string basariliDonusUrl = StaticSinif.odemeDonusAdresi + "/OdemeDetay/Sonuc?OdemeSonuc=0&SiparisID=" + siparisID;
+            string hataliDonusUrl = StaticSinif.odemeDonusAdresi + "/OdemeDetay/Sonuc?OdemeSonuc=1&SiparisID=" + siparisID;
             string yonlendirmeUrl = "https://turkpos.api/ETSPreIslemOdeme.aspx";
             // A two-digit year is widened to four digits, for example "27" becomes "2027".
             yilSonKullanim = yilSonKullanim.Length == 2 ? "20" + yilSonKullanim : yilSonKullanim;
@@ -91,13 +91,12 @@ namespace VELRILOR.Base
         }
         public string DisIpAdresi()
         {
-            WebClient client = new WebClient();
+            using WebClient client = new WebClient();
             // Each payment makes an extra request to an outside service to learn the public IP
             // address.
             string ipInfo = client.DownloadString("http://checkip.dyndns.org");
             // Keeps the first IPv4-shaped text; if none is found an empty string is returned.
             ipInfo = new Regex("\\b\\d{1,3}\\.\\d{1,3}\\.\\d{1,3}\\.\\d{1,3}\\b").Match(ipInfo).Value;
-            client.Dispose();
             return ipInfo;
         }
         public string TurkPosIslemHashDegeriHesaplama(string data)

@@ -17,6 +17,11 @@ namespace VELRILOR.Base
         /// </summary>
         public static string m320ServisAdresi = "";
         /// <summary>
+        /// Sanal pos ödemesinden sonra müşterinin döneceği web uygulamasının adresi; program kendi
+        /// genel adresini atar.
+        /// </summary>
+        public static string odemeDonusAdresi = "http://localhost:51006";
+        /// <summary>
         /// Webapi üzerinden giriş yapan m320 kullanıcısı
         /// </summary>
         public static VW_MMX_CLIENT m320Kullanici;

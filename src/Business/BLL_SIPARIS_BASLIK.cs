@@ -38,7 +38,7 @@ namespace VELRILOR.Business
 
 
                 //Hedef : Gunluk Siparis Nosunun siparisleri dogru siralaması ve sifirlanma sorunu cozulmesi.
-                MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
+                using MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
                 // The daily number continues from the latest header of the same business day,
                 // picked by highest ID rather than by the number itself. For example, if the last
                 // order has number 7, the new one gets 8. The first order of the day gets 1.
@@ -90,7 +90,7 @@ namespace VELRILOR.Business
         {
             using (TransactionScope scope = new TransactionScope())
             {
-                MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
+                using MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
                 decimal toplamSiparisTutari = 0;
                 decimal toplamAraTutar = 0;
                 decimal toplamSiparisKDVTutari = 0;
@@ -254,7 +254,7 @@ namespace VELRILOR.Business
         {
             using (TransactionScope scope = new TransactionScope())
             {
-                MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
+                using MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
                 decimal toplamSiparisTutari = 0;
                 decimal toplamAraTutar = 0;
                 decimal toplamSiparisKDVTutari = 0;
@@ -356,7 +356,7 @@ namespace VELRILOR.Business
         {
             using (TransactionScope scope = new TransactionScope())
             {
-                MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
+                using MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
                 TBL_SIPARIS_BASLIK aktifSiparis = new BLL_SIPARIS_BASLIK().GetAll(a => a.ID == siparisID).FirstOrDefault();
                 aktifSiparis.TASIMAYA_VEREN_KULLANICI_ID = islemiYapanKullaniciID;
                 aktifSiparis.TASIMAYI_ALAN_KURYE_CARI_ID = cariID;
@@ -376,7 +376,7 @@ namespace VELRILOR.Business
         {
             using (TransactionScope scope = new TransactionScope())
             {
-                MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
+                using MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
 
 
                 List<VW_SIPARIS_BASLIK_AKTIF> siparisBaslikListesi = new View.BLL_VIEW_AKTIF_SIPARISLER().AktifSiparisBaslikListesiMasaBazli(masaID);
@@ -391,8 +391,12 @@ namespace VELRILOR.Business
 
                 foreach (VW_SIPARIS_BASLIK_AKTIF siparis in paranSiparisBaslikListesi)
                 {
-                    // The same toplamIskonto is passed to every order being closed.
-                    HesabiKapatSiparisBazli(islemiYapanKullaniciID, odemeTipi, siparis.ID, toplamIskonto, cariID,Kaynak_Cari);
+                    // The table's discount is shared out in proportion to each order's unpaid
+                    // amount, as the retail close does for lines.
+                    decimal siparisIskonto = 0;
+                    if (toplamcariHareketKDVli > decimal.Zero)
+                        siparisIskonto = detaylar.Where(a => a.SIPARIS_ID == siparis.ID).Sum(a => decimal.Parse((a.MIKTAR - a.ODENEN_MIKTAR).ToString()) * a.BIRIM_FIYAT.Value) * toplamIskonto / toplamcariHareketKDVli;
+                    HesabiKapatSiparisBazli(islemiYapanKullaniciID, odemeTipi, siparis.ID, siparisIskonto, cariID,Kaynak_Cari);
                 }
 
 

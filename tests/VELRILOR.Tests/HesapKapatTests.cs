@@ -129,7 +129,7 @@ namespace VELRILOR.Tests
         }
 
         [Fact]
-        public void HesabiKapat_MasaBazli_DurumdakiTumSiparisleriKapatirMasayiYorumdakiGibiBosaltir()
+        public void HesabiKapat_MasaBazli_DurumdakiTumSiparisleriKapatirIskontoyuPaylastirirMasayiYorumdakiGibiBosaltir()
         {
             int masa1 = TestVerisi.Masa();
             int a = Ac(masa1, 1), b = Ac(masa1, 1);
@@ -141,11 +141,14 @@ namespace VELRILOR.Tests
             onayli.SIPARIS_DURUM_ID = 2;
             new BLL_SIPARIS_BASLIK().Update(onayli);
 
-            IslemSonucu sonuc1 = new BLL_SIPARIS_BASLIK().HesabiKapat(-1, masa1, 9, 1, 0m, 1, 30, 40);
+            IslemSonucu sonuc1 = new BLL_SIPARIS_BASLIK().HesabiKapat(-1, masa1, 9, 1, 3m, 1, 30, 40);
             IslemSonucu sonuc2 = new BLL_SIPARIS_BASLIK().HesabiKapat(-1, masa2, 9, 1, 0m, 2, 30, 40);
 
             Assert.Equal(new List<int> { a, b }, ((List<int>)sonuc1.SonucObject).OrderBy(x => x).ToList());
             Assert.Equal(20m, TestVerisi.Siparis(b).TOPLAM);
+            // The table's discount of 3 is shared 1 : 2 by the orders' unpaid amounts of 10 and 20.
+            Assert.Equal(1m, TestVerisi.Siparis(a).TOPLAM_ISKONTO);
+            Assert.Equal(18m, TestVerisi.Siparis(b).TOPLAM_ARA);
             Assert.NotNull(TestVerisi.Siparis(a).KAPANIS_SAATI);
             Assert.Equal(1, TestVerisi.MasaGetir(masa1).DURUM_ID);
             Assert.Equal(new List<int> { c }, sonuc2.SonucObject);

@@ -89,11 +89,18 @@ namespace VELRILOR.Tests
         }
 
         [Fact]
-        public void HttpPostWebReq_SunucuYoksaSonuc99Doner()
+        public void HttpPostWebReq_SunucuYoksaVeya401DisiHataDonerseSonuc99Doner()
         {
             ErpKullanicisi("erp_sifre", "http://127.0.0.1:5399");
 
             string cevap = new M320HttpOps().HttpPostWebReq("/stok/aktar", "adet=3");
+
+            Assert.Equal(99, JsonConvert.DeserializeObject<IslemSonucuM320>(cevap).Sonuc);
+
+            // The stand-in has no such path and answers 404.
+            ErpKullanicisi("erp_sifre", "http://127.0.0.1:5320/yok");
+
+            cevap = new M320HttpOps().HttpPostWebReq("/stok/aktar", "adet=3");
 
             Assert.Equal(99, JsonConvert.DeserializeObject<IslemSonucuM320>(cevap).Sonuc);
         }
