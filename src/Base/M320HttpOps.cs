@@ -315,19 +315,19 @@ namespace VELRILOR.Base
             // end.
             int rand = rnd.Next(1, 9);
             var now = DateTime.Now;
-            int yekuY = now.Year + rand;
+            int yil = now.Year + rand;
             // The month is zero-based here: January gives 00.
-            int yekuA = now.Month - 1;
-            int yekuG = now.Day;
-            int yekuS = now.Hour;
-            int yekuD = now.Minute;
+            int ay = now.Month - 1;
+            int gun = now.Day;
+            int saat = now.Hour;
+            int dakika = now.Minute;
 
             // Example: 14:37 on 5 March 2024 with rand 3 gives hour "14", year 2027, month "02",
             // minute "37", day "05", producing "1" + "27" + "4" + "02" + "3" + "05" + "7" + "3" =
             // "1274023057 3" without the space.
-            var rst = basaSifirEkle(yekuS, 2).Substring(0, 1) + yekuY.ToString().Substring(2)
-                + basaSifirEkle(yekuS, 2).Substring(1, 1) + basaSifirEkle(yekuA, 2) + basaSifirEkle(yekuD, 2).Substring(0, 1)
-                + basaSifirEkle(yekuG, 2) + basaSifirEkle(yekuD, 2).Substring(1, 1) + rand.ToString();
+            var rst = basaSifirEkle(saat, 2).Substring(0, 1) + yil.ToString().Substring(2)
+                + basaSifirEkle(saat, 2).Substring(1, 1) + basaSifirEkle(ay, 2) + basaSifirEkle(dakika, 2).Substring(0, 1)
+                + basaSifirEkle(gun, 2) + basaSifirEkle(dakika, 2).Substring(1, 1) + rand.ToString();
             return rst;
         }
         /// <summary>
