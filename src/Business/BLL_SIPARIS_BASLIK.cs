@@ -380,16 +380,16 @@ namespace VELRILOR.Business
 
 
                 List<VW_SIPARIS_BASLIK_AKTIF> siparisBaslikListesi = new View.BLL_VIEW_AKTIF_SIPARISLER().AktifSiparisBaslikListesiMasaBazli(masaID);
-                List<VW_SIPARIS_BASLIK_AKTIF> paranSiparisBaslikListesi = siparisBaslikListesi.Where(a => a.SIPARIS_DURUM_ID == siparisBaslikDurumID).ToList();
+                List<VW_SIPARIS_BASLIK_AKTIF> durumaUyanSiparisBaslikListesi = siparisBaslikListesi.Where(a => a.SIPARIS_DURUM_ID == siparisBaslikDurumID).ToList();
 
-                List<int> siparisBaslikIDListesi = paranSiparisBaslikListesi.Select(a => a.ID).ToList();
+                List<int> siparisBaslikIDListesi = durumaUyanSiparisBaslikListesi.Select(a => a.ID).ToList();
 
                 List<VW_SIPARIS_DETAY> detaylar = new View.BLL_VIEW_SIPARIS_DETAY().AktifSiparisDetayViewBySiparisIDList(siparisBaslikIDListesi);
 
 
                 decimal toplamcariHareketKDVli = detaylar.Sum(a => decimal.Parse((a.MIKTAR - a.ODENEN_MIKTAR).ToString()) * a.BIRIM_FIYAT.Value);
 
-                foreach (VW_SIPARIS_BASLIK_AKTIF siparis in paranSiparisBaslikListesi)
+                foreach (VW_SIPARIS_BASLIK_AKTIF siparis in durumaUyanSiparisBaslikListesi)
                 {
                     // The table's discount is shared out in proportion to each order's unpaid
                     // amount, as the retail close does for lines.
@@ -441,8 +441,8 @@ namespace VELRILOR.Business
 
                 if (siparisBaslikListesi.Count > 0)
                 {
-                    List<VW_SIPARIS_BASLIK_AKTIF> paranSiparisBaslikListesi = siparisBaslikListesi.Where(a => a.SIPARIS_DURUM_ID == siparisDurumID).ToList();
-                    if (paranSiparisBaslikListesi.Count > 0)
+                    List<VW_SIPARIS_BASLIK_AKTIF> durumaUyanSiparisBaslikListesi = siparisBaslikListesi.Where(a => a.SIPARIS_DURUM_ID == siparisDurumID).ToList();
+                    if (durumaUyanSiparisBaslikListesi.Count > 0)
                     {
                         islemSonucu.Sonuc = 2;
                         islemSonucu.SonucObject = siparisIDList;
@@ -496,8 +496,8 @@ namespace VELRILOR.Business
 
                 if (siparisBaslikListesi.Count > 0)
                 {
-                    List<VW_SIPARIS_BASLIK_AKTIF> paranSiparisBaslikListesi = siparisBaslikListesi.Where(a => a.SIPARIS_DURUM_ID == siparisDurumID).ToList();
-                    if (paranSiparisBaslikListesi.Count > 0)
+                    List<VW_SIPARIS_BASLIK_AKTIF> durumaUyanSiparisBaslikListesi = siparisBaslikListesi.Where(a => a.SIPARIS_DURUM_ID == siparisDurumID).ToList();
+                    if (durumaUyanSiparisBaslikListesi.Count > 0)
                     {
                         islemSonucu.Sonuc = 2;
                         islemSonucu.SonucObject = siparisIDList;
