@@ -62,10 +62,10 @@ namespace VELRILOR.Base
             var content = new FormUrlEncodedContent(param);
             var istek = new HttpRequestMessage(HttpMethod.Post, url) { Content = content };
             istek.Headers.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
-            var dene = client.SendAsync(istek).GetAwaiter().GetResult();
+            var yanit = client.SendAsync(istek).GetAwaiter().GetResult();
             // On a 401 the token is renewed and the call is repeated with the original relative
             // url; after the first retry a further 401 returns an empty string.
-            if (dene.StatusCode == HttpStatusCode.Unauthorized)
+            if (yanit.StatusCode == HttpStatusCode.Unauthorized)
             {
                 tokenKontrolAdeti++;
                 if (tokenKontrolAdeti <= 1)
@@ -77,7 +77,7 @@ namespace VELRILOR.Base
             }
             else
             {
-                result = dene.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                result = yanit.Content.ReadAsStringAsync().GetAwaiter().GetResult();
             }
             return result;
         }
