@@ -215,7 +215,7 @@ namespace VELRILOR.Business
                 // account, so a zero total writes no movement.
                 if (toplamSiparisTutariKDVli > decimal.Zero)
                 {
-                    new BLL_CARIHAREKET().CariHareketEkle(cariID, (short)3, toplamSiparisTutariKDVli, aktifSiparis.ID.ToString() + " numaralı sipariş sonucu oluşan kayıt", 0, islemiYapanKullaniciID, -99, aktifSiparis.ID, Kaynak_Cari);
+                    new BLL_CARIHAREKET().CariHareketEkle(cariID, 3, toplamSiparisTutariKDVli, aktifSiparis.ID.ToString() + " numaralı sipariş sonucu oluşan kayıt", 0, islemiYapanKullaniciID, -99, aktifSiparis.ID, Kaynak_Cari);
                 }
                 // For order type 4, the print flag of every detail line is reset to 0 after
                 // closing.
@@ -338,7 +338,7 @@ namespace VELRILOR.Business
 
                 if (toplamSiparisTutariKDVli > decimal.Zero)
                 {
-                    new BLL_CARIHAREKET().CariHareketEkle(cariID, (short)3, toplamSiparisTutariKDVli, aktifSiparis.ID.ToString() + " numaralı sipariş sonucu oluşan kayıt", 0, islemiYapanKullaniciID, -99, aktifSiparis.ID, Kaynak_Cari);
+                    new BLL_CARIHAREKET().CariHareketEkle(cariID, 3, toplamSiparisTutariKDVli, aktifSiparis.ID.ToString() + " numaralı sipariş sonucu oluşan kayıt", 0, islemiYapanKullaniciID, -99, aktifSiparis.ID, Kaynak_Cari);
                 }
 
 
@@ -356,7 +356,6 @@ namespace VELRILOR.Business
         {
             using (TransactionScope scope = new TransactionScope())
             {
-                using MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
                 TBL_SIPARIS_BASLIK aktifSiparis = new BLL_SIPARIS_BASLIK().GetAll(a => a.ID == siparisID).FirstOrDefault();
                 aktifSiparis.TASIMAYA_VEREN_KULLANICI_ID = islemiYapanKullaniciID;
                 aktifSiparis.TASIMAYI_ALAN_KURYE_CARI_ID = cariID;
@@ -376,9 +375,6 @@ namespace VELRILOR.Business
         {
             using (TransactionScope scope = new TransactionScope())
             {
-                using MELRAVEXEntities db = new MELRAVEXEntities(BaseRepository.conStr);
-
-
                 List<VW_SIPARIS_BASLIK_AKTIF> siparisBaslikListesi = new View.BLL_VIEW_AKTIF_SIPARISLER().AktifSiparisBaslikListesiMasaBazli(masaID);
                 List<VW_SIPARIS_BASLIK_AKTIF> durumaUyanSiparisBaslikListesi = siparisBaslikListesi.Where(a => a.SIPARIS_DURUM_ID == siparisBaslikDurumID).ToList();
 
