@@ -104,8 +104,7 @@ namespace VELRILOR.Base
             //post edilecek nesne
             try
             {
-                var json = param;
-                var buffer = System.Text.Encoding.UTF8.GetBytes(json);
+                var buffer = Encoding.UTF8.GetBytes(param);
 
 
                 var request = WebRequest.Create(url);
@@ -251,7 +250,7 @@ namespace VELRILOR.Base
             }
             catch (Exception ex)
             {
-                json = ex.Message.ToString();
+                json = ex.Message;
             }
 
             return json;

@@ -102,17 +102,14 @@ namespace VELRILOR.Base
         public string TurkPosIslemHashDegeriHesaplama(string data)
         {
             TurkPosWSPRODSoapClient turkPosServis = new TurkPosWSPRODSoapClient(TurkPosWSPRODSoapClient.EndpointConfiguration.TurkPos_x0020_WS_x0020_PRODSoap);
-            string hashObjResult = "";
             // The hash is computed by the payment service itself, so this costs one extra remote
             // call.
-            hashObjResult = turkPosServis.SHA2B64Async(data).Result;
-            return hashObjResult;
+            return turkPosServis.SHA2B64Async(data).Result;
         }
         public ST_Genel_Sonuc BinGetir(string binKodu, TBL_SANALPOS_AUTH authModel)
         {
             TurkPosWSPRODSoapClient turkPosServis = new TurkPosWSPRODSoapClient(TurkPosWSPRODSoapClient.EndpointConfiguration.TurkPos_x0020_WS_x0020_PRODSoap);
-            ST_Genel_Sonuc binBilgisi = turkPosServis.BIN_SanalPosAsync(GuvenlikNesnesiTurkPos(authModel), binKodu).Result;
-            return binBilgisi;
+            return turkPosServis.BIN_SanalPosAsync(GuvenlikNesnesiTurkPos(authModel), binKodu).Result;
         }
         /// <summary>
         /// The parameter is dynamic, so property names such as CLIENT_USER_NAME are checked only at
