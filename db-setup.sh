@@ -8,6 +8,11 @@ if ! command -v pg_ctlcluster > /dev/null; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql
 fi
+# A machine restored from a snapshot can keep the lock files of a server that no longer runs; when
+# their process id has since gone to another process, the server refuses to start, so drop them.
+if ! pg_isready -q; then
+    rm -f /var/run/postgresql/.s.PGSQL.* /var/run/postgresql/*.pid /var/lib/postgresql/*/main/postmaster.pid
+fi
 service postgresql start
 PGOPTIONS='-c client_min_messages=warning' runuser -u postgres -- psql -q -v ON_ERROR_STOP=1 <<'SQL'
 SELECT 'CREATE ROLE velrilor LOGIN PASSWORD ''velrilor''' WHERE NOT EXISTS (SELECT FROM pg_roles WHERE rolname = 'velrilor')\gexec
