@@ -8,8 +8,8 @@ if ! command -v pg_ctlcluster > /dev/null; then
     apt-get update
     DEBIAN_FRONTEND=noninteractive apt-get install -y postgresql
 fi
-# A machine restored from a snapshot can keep the lock files of a server that no longer runs; when
-# their process id has since gone to another process, the server refuses to start, so drop them.
+# A killed earlier server leaves its lock files behind; while their process id still names a live
+# process, the server refuses to start, so drop them when no server answers.
 if ! pg_isready -q; then
     rm -f /var/run/postgresql/.s.PGSQL.* /var/run/postgresql/*.pid /var/lib/postgresql/*/main/postmaster.pid
 fi
